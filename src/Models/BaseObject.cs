@@ -1,0 +1,16 @@
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+namespace MIROVIO.Saints.Mobile.Models
+{
+    [DataContract]
+    public class BaseObject : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void NotifyPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
