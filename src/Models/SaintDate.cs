@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace MIROVIO.Saints.Mobile.Models
 {
     [DataContract]
-    public class SaintDate
+    public class SaintDate : BaseObject
     {
         [DataMember(Name = "date")]
         public string DateString { get; set; }

@@ -1,7 +1,6 @@
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
-using MIROVIO.Saints.Mobile.Screening;
 using MIROVIO.Saints.Mobile.ViewModels;
 
 namespace MIROVIO.Saints.Mobile.Views

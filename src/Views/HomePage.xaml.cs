@@ -1,19 +1,37 @@
 using PanCardView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using MIROVIO.Saints.Mobile.ViewModels;
 
 namespace MIROVIO.Saints.Mobile.Views {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : global::Xamarin.Forms.ContentPage {
+
+        private HomeViewModel viewModel;
+
+        public HomePage() {
+            InitializeComponent();
+
+            viewModel = new HomeViewModel();
+            BindingContext = viewModel;
+            Carousel.ItemTemplate = new DataTemplate(LoadCardTemplate);
+        }
+
+        protected override void OnAppearing() {
+            base.OnAppearing();
+
+            viewModel.Initialize();
+        }
         
         /// <summary>
         /// Builds the card template in code: a coloured frame with a white inner frame holding
         /// three overlapping faces, plus two ring frames drawn over the top edge.
         /// </summary>
         private object LoadCardTemplate() {
-            // The casts assume the resources hold a Color and a string; a resource of another type
-            // throws InvalidCastException here.
+            // The casts assume the resources hold a Color and an OnPlatform string; a resource of
+            // another type throws InvalidCastException here.
             var primary = (Color)GetResource("NavigationPrimary");
-            var iconFont = (string)GetResource("SegoeMdl2Font");
+            var iconFont = (string)(OnPlatform<string>)GetResource("SegoeMdl2Font");
 
             var cardFrame = new Frame {
                 Margin = ByIdiom(new Thickness(20, 40, 20, 20), new Thickness(40, 60, 40, 40)),
@@ -120,7 +138,7 @@ namespace MIROVIO.Saints.Mobile.Views {
             var contactsList = new ListView {
                 Margin = new Thickness(0),
                 BackgroundColor = (Color)GetResource("ApplicationBackgroundColorBrush"),
-                ItemTemplate = new DataTemplate(LoadContactTemplate)
+                ItemTemplate = CreateItemTemplate()
             };
             contactsList.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Contacts");
             contactsScroll.Content = contactsList;
@@ -160,7 +178,7 @@ namespace MIROVIO.Saints.Mobile.Views {
             Grid.SetRow(addedNamesScroll, 1);
             var addedNamesList = new ListView {
                 Margin = new Thickness(0),
-                ItemTemplate = new DataTemplate(LoadAddedNameTemplate)
+                ItemTemplate = new DataTemplate(CreateContactCell)
             };
             addedNamesList.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Saint.AddedSaints");
             addedNamesScroll.Content = addedNamesList;
