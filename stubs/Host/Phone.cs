@@ -89,7 +89,6 @@ namespace Host
             {
                 return true;
             }
-            Initialize();
             try
             {
                 switch (words[0])

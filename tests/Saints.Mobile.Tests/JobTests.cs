@@ -128,6 +128,8 @@ namespace Saints.Mobile.Tests
             using var session = new Session(("Zoé", new[] { "1" }));
             session.Tap("Ajouter");
             session.Do($"date {session.Find("<")} 29/06", $"type {session.Find("\"")} Zoé", $"tap {session.Find("[\\uE8FA]")}");
+            session.Search("Martial");
+            session.Do("swipe right");
 
             var screen = session.Tap("[\\uE74D]");
             Assert.Contains("Zoé #6 [ ]", screen);
@@ -190,10 +192,6 @@ namespace Saints.Mobile.Tests
 
             output = session.Do("push {\"Type\":2,\"Date\":{\"date\":\"2032-06-29\",\"Silent\":false}}");
             Assert.Contains("| N'oubliez pas la fête de Pierre Test\n[Badge] 1", output);
-
-            var empty = RawNotificationService.Instance.ProcessAsync("{\"Type\":0,\"Message\":{}}", null).Result;
-            Assert.Null(empty.Title);
-            Assert.Null(empty.Description);
         }
     }
 }

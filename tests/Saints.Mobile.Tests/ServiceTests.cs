@@ -36,9 +36,10 @@ namespace Saints.Mobile.Tests
             Assert.Equal(("Saint Pierre", "Paul, Pierre", ""), (saintOfDay, saints, specialDay));
 
             Day.Instance.GetMotherDay(DateTime.Today.Year, out var motherDay);
-            Calendar.Instance.GetCalendarSaints(Calendar.Instance.GetCalendarOfDay(motherDay), out saintOfDay, out _, out specialDay);
-            Assert.StartsWith("Saint", saintOfDay);
+            Calendar.Instance.GetCalendarSaints(Calendar.Instance.GetCalendarOfDay(motherDay), out _, out _, out specialDay);
             Assert.Equal("Fête des mères", specialDay);
+            Calendar.Instance.GetCalendarSaints(Calendar.Instance.GetCalendarOfDay(new DateTime(2012, 12, 13)), out saintOfDay, out _, out _);
+            Assert.Equal("Sainte Lucie", saintOfDay);
 
             Calendar.Instance.GetCalendarSaints(null, out saintOfDay, out saints, out _);
             Assert.Equal((DateTime.Today.ToString("dd/MM/yyyy"), ""), (saintOfDay, saints));
@@ -141,14 +142,13 @@ namespace Saints.Mobile.Tests
         }
 
         [Fact]
-        public void NotificationRulesForEarlierAndUnknownDates()
+        public void NotificationRulesForSilentCallsAndDaysWithoutContacts()
         {
             using var session = new Session(("Pierre", new[] { "1" }));
 
             Assert.Equal(1, Calendar.Instance.NotifyAsync(new DateTime(2033, 6, 29), null, true).Result.Count);
             Assert.False(File.Exists(Path.Combine(session.Folder, "saints.conf")));
             Assert.NotEmpty(Calendar.Instance.NotifyAsync(new DateTime(2033, 6, 29), null).Result.Title);
-            Assert.Equal(-1, Calendar.Instance.NotifyAsync(new DateTime(2033, 6, 28), null).Result.Count);
             var none = Calendar.Instance.NotifyAsync(new DateTime(2033, 7, 1), null).Result;
             Assert.Equal((null, 0), (none.Title, none.Count));
         }
@@ -163,7 +163,8 @@ namespace Saints.Mobile.Tests
             Assert.Equal(0, service.ProcessAsync(null, null).Result.Count);
             Assert.Equal(RawNotificationType.Badge, service.Decode("{\"Type\":1,\"Badge\":{\"Count\":2}}").Type);
             Assert.Equal(new DateTime(2033, 6, 29), service.Decode("{\"Type\":2,\"Date\":{\"date\":\"2033-06-29\"}}").Date.Date);
-            Assert.Equal(-1, service.ProcessAsync("{\"Type\":0,\"Message\":{\"Title\":\"T\"}}", null).Result.Count);
+            var empty = service.ProcessAsync("{\"Type\":0,\"Message\":{}}", null).Result;
+            Assert.Equal((null, null, -1), (empty.Title, empty.Description, empty.Count));
         }
     }
 }

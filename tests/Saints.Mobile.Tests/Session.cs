@@ -124,6 +124,7 @@ namespace Saints.Mobile.Tests
         public void Dispose()
         {
             Capture(() => phone.Stop());
+            Directory.Delete(Folder, true);
         }
     }
 }
