@@ -2,6 +2,7 @@
 // the real App and passes on the user's typed taps, as the Android project would.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using MIROVIO.Saints.Mobile;
@@ -105,7 +106,7 @@ namespace Host
                         break;
                     case "swipe":
                         var index = screen.Carousel.SelectedIndex + (words[1] == "left" ? 1 : -1);
-                        if (index >= 0 && index < Calendar.Instance.Items.Count)
+                        if (index >= 0 && index < screen.Carousel.ItemsSource.Cast<object>().Count())
                         {
                             screen.Carousel.SelectedIndex = index;
                         }
