@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.Serialization;
 using Xamarin.Forms;
 
@@ -43,7 +44,7 @@ namespace MIROVIO.Saints.Mobile.Models
         }
 
         /// <summary>
-        /// Serialized as day/month/year, but read back with the current culture's parsing rules. A
+        /// Serialized as day/month/year and read back in that same form, whatever the culture. A
         /// failed parse sets the date to DateTime.MinValue.
         /// </summary>
         [DataMember(Name = "date")]
@@ -51,11 +52,11 @@ namespace MIROVIO.Saints.Mobile.Models
         {
             get
             {
-                return date.ToString("dd/MM/yyyy");
+                return date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             }
             set
             {
-                DateTime.TryParse(value, out date);
+                DateTime.TryParseExact(value, "dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
             }
         }
 

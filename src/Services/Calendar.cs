@@ -121,7 +121,7 @@ namespace MIROVIO.Saints.Mobile.Services
             // The year is ignored; only month and day are compared.
             var calendar = items.FirstOrDefault(item => item.Date.Month == date.Month &&
                                                    item.Date.Day == date.Day);
-            return GetContactsForCalendar(contacts, calendar);
+            return calendar == null ? null : GetContactsForCalendar(contacts, calendar);
         }
       
         private List<ThumbContact> GetContactsForCalendar(List<ThumbContact> contacts, Models.Calendar calendar)

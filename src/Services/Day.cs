@@ -94,6 +94,12 @@ namespace MIROVIO.Saints.Mobile.Services
             else
             {
                 int aprilDay = epact + offset - 9;
+                // Gauss's two exceptions: 26 April becomes 19 April, and 25 April becomes 18 April
+                // when the epact is 28 late in the metonic cycle.
+                if (aprilDay == 26 || (aprilDay == 25 && epact == 28 && metonicCycle > 10))
+                {
+                    aprilDay -= 7;
+                }
                 dateTime = new DateTime(year, 4, aprilDay);
             }
             return dateTime;

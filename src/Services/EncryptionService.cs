@@ -40,7 +40,7 @@ namespace MIROVIO.Saints.Mobile.Services
             {
                 return null;
             }
-            return Encrypt(Encoding.GetEncoding("ISO-8859-1").GetBytes(data));
+            return Encrypt(Encoding.UTF8.GetBytes(data));
         }
 
         public string Decrypt(byte[] cipherBytes)
@@ -60,7 +60,12 @@ namespace MIROVIO.Saints.Mobile.Services
                 using (var cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Read))
                 {
                     var plainBytes = new byte[cipherBytes.Length];
-                    var count = cryptoStream.Read(plainBytes, 0, plainBytes.Length);
+                    var count = 0;
+                    int read;
+                    while ((read = cryptoStream.Read(plainBytes, count, plainBytes.Length - count)) > 0)
+                    {
+                        count += read;
+                    }
                     result = Encoding.UTF8.GetString(plainBytes, 0, count);
                 }
 
@@ -86,8 +91,13 @@ namespace MIROVIO.Saints.Mobile.Services
                 using (var cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Read))
                 {
                     var plainBytes = new byte[cipherBytes.Length];
-                    var count = cryptoStream.Read(plainBytes, 0, plainBytes.Length);
-                    result = Encoding.GetEncoding("ISO-8859-1").GetString(plainBytes, 0, count);
+                    var count = 0;
+                    int read;
+                    while ((read = cryptoStream.Read(plainBytes, count, plainBytes.Length - count)) > 0)
+                    {
+                        count += read;
+                    }
+                    result = Encoding.UTF8.GetString(plainBytes, 0, count);
                 }
 
             }

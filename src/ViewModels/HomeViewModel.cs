@@ -193,16 +193,16 @@ namespace MIROVIO.Saints.Mobile.ViewModels
             {
                 if (!item.Saint.Saints.Any(detail => detail.Name.ToLower() == saint.Name.ToLower()))
                 {
-                    // Looks for the last name that sorts before the new one, ignoring case; with
-                    // none, the new name is appended.
+                    // Looks for the last name that sorts before the new one, ignoring case, and
+                    // inserts the new name just after it; with none, the new name goes first.
                     var index = item.Saint.Saints.FindLastIndex(detail => string.Compare(detail.Name.ToLower(), saint.Name.ToLower()) < 0);
                     if (index == -1)
                     {
-                        item.Saint.Saints.Add(saint);
+                        item.Saint.Saints.Insert(0, saint);
                     }
                     else
                     {
-                        item.Saint.Saints.Insert(index, saint);
+                        item.Saint.Saints.Insert(index + 1, saint);
                     }
                 }
             }

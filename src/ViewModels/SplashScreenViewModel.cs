@@ -125,7 +125,7 @@ namespace MIROVIO.Saints.Mobile.ViewModels
             }
             finally
             {
-                IsBusy = true;
+                IsBusy = false;
             }
         }
         #endregion

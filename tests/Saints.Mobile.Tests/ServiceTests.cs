@@ -7,6 +7,7 @@ using System.Text.Json;
 using MIROVIO.Saints.Mobile.Converters;
 using MIROVIO.Saints.Mobile.Enumerations;
 using MIROVIO.Saints.Mobile.Models;
+using MIROVIO.Saints.Mobile.Serializers;
 using MIROVIO.Saints.Mobile.Services;
 using Xamarin.Forms;
 using Xunit;
@@ -43,6 +44,13 @@ namespace Saints.Mobile.Tests
 
             Calendar.Instance.GetCalendarSaints(null, out saintOfDay, out saints, out _);
             Assert.Equal((DateTime.Today.ToString("dd/MM/yyyy"), ""), (saintOfDay, saints));
+
+            var serializer = SerializerManager.Instance.GetSerializer(SerializationMode.Json);
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            var contact = serializer.Deserialize<ThumbContact>("{\"date\":\"29/06/2012\"}");
+            Assert.Equal(PierreEtPaul, contact.Date);
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Contains("29\\/06\\/2012", serializer.Serialize(contact));
         }
 
         [Fact]
@@ -55,6 +63,9 @@ namespace Saints.Mobile.Tests
 
             Assert.NotNull(SettingsService.Instance.Configuration);
             Assert.NotSame(before, SettingsService.Instance.Configuration);
+
+            var text = string.Concat(Enumerable.Repeat("Œdipe et Zoé 🎂, ", 300));
+            Assert.Equal(text, EncryptionService.Instance.Decrypt(EncryptionService.Instance.Encrypt(text)));
         }
 
         [Fact]
