@@ -178,7 +178,7 @@ namespace MIROVIO.Saints.Mobile.Views {
             Grid.SetRow(addedNamesScroll, 1);
             var addedNamesList = new ListView {
                 Margin = new Thickness(0),
-                ItemTemplate = new DataTemplate(CreateContactCell)
+                ItemTemplate = new DataTemplate(CreateAddedNameCell)
             };
             addedNamesList.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Saint.AddedSaints");
             addedNamesScroll.Content = addedNamesList;

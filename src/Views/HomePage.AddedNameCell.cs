@@ -8,7 +8,7 @@ namespace MIROVIO.Saints.Mobile.Views {
     
     public partial class HomePage : global::Xamarin.Forms.ContentPage {
         
-        private ViewCell CreateContactCell() {
+        private ViewCell CreateAddedNameCell() {
             var cell = new ViewCell();
 
             var grid = new Grid();
