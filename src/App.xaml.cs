@@ -28,7 +28,7 @@ namespace MIROVIO.Saints.Mobile
 
             // Xamarin.Forms persists Properties, so the saved date is restored both on resume and
             // on a later fresh start.
-            Application.Current.Properties["ApplicationDate"] = Calendar.Instance.Date;
+            Application.Current.Properties[Constants.Miscellaneous.ApplicationDate] = Calendar.Instance.Date;
         }
 
         protected override void OnResume()
@@ -43,10 +43,10 @@ namespace MIROVIO.Saints.Mobile
             }
 
             // Nothing is saved before the first sleep, so the calendar keeps its own date.
-            if (Application.Current.Properties.ContainsKey("ApplicationDate"))
+            if (Application.Current.Properties.ContainsKey(Constants.Miscellaneous.ApplicationDate))
             {
                 // The key must match the one written in OnSleep.
-                Calendar.Instance.Date = (DateTime)Application.Current.Properties["ApplicationDate"];
+                Calendar.Instance.Date = (DateTime)Application.Current.Properties[Constants.Miscellaneous.ApplicationDate];
             }
             
         }

@@ -75,7 +75,7 @@ namespace MIROVIO.Saints.Mobile.Services
             {
                 // When saints.conf is missing, the stored date defaults to the in-memory Date, so
                 // the comparisons below run against it.
-                var applicationSettings = await Json.ReadJsonAsync<ApplicationSettings>("saints.conf") ?? new ApplicationSettings {Date = Instance.Date};
+                var applicationSettings = await Json.ReadJsonAsync<ApplicationSettings>(Constants.Miscellaneous.IsolatedStorageFilename) ?? new ApplicationSettings {Date = Instance.Date};
                 if (date < applicationSettings.Date)
                 {
                     // A count of -1 means the requested date is earlier than the last notified
@@ -99,7 +99,7 @@ namespace MIROVIO.Saints.Mobile.Services
                 // The date is stored only when a real notification is built, so the same day never
                 // produces a second one.
                 applicationSettings.Date = Instance.Date = date;
-                Json.WriteJson("saints.conf", applicationSettings);
+                Json.WriteJson(Constants.Miscellaneous.IsolatedStorageFilename, applicationSettings);
                 var title = $"{date:dddd} {date:dd MMMM}";
                 // Contact names are sorted alphabetically before joining, giving for example
                 // "N'oubliez pas la fête de Anne, Pierre".
@@ -145,7 +145,7 @@ namespace MIROVIO.Saints.Mobile.Services
         private async Task<List<ThumbContact>> GetContactsAsync(IEnumerable<Contact> contacts = null)
         {
             // Updates the text of the loading indicator.
-            MessagingCenter.Send((object) this, "ActivityIndicatorMessage", "Chargement des contacts");
+            MessagingCenter.Send((object) this, Constants.Messaging.ActivityIndicatorMessage, Constants.Message.LoadingContactsMessage);
             // Caller-supplied contacts take precedence. Otherwise the platform contact service is
             // used, falling back to MockContact when none is registered.
             contacts = contacts ?? await (DependencyService.Get<IContactService>() ?? new MockContact()).GetContactsAsync();
@@ -168,11 +168,11 @@ namespace MIROVIO.Saints.Mobile.Services
 
         private async Task<List<Models.Calendar>> GetAllItemsAsync()
         {
-            MessagingCenter.Send((object) this, "ActivityIndicatorMessage", "Chargement du calendrier");
+            MessagingCenter.Send((object) this, Constants.Messaging.ActivityIndicatorMessage, Constants.Message.LoadingCalendarMessage);
             var items = new List<Models.Calendar>();
             // A missing calendar.json leaves an empty list, so this method never returns null.
-            var originalItems = await Json.ReadJsonAsync<List<Models.Calendar>>("calendar.json");
-            var addings = await Json.ReadJsonAsync<List<Adding>>("adding.json");
+            var originalItems = await Json.ReadJsonAsync<List<Models.Calendar>>(Constants.Calendar.CalendarFile);
+            var addings = await Json.ReadJsonAsync<List<Adding>>(Constants.Calendar.AddingCalendarFile);
             if (originalItems != null)
             {
                 AddOriginalItems(ref originalItems, addings);
@@ -307,11 +307,11 @@ namespace MIROVIO.Saints.Mobile.Services
             switch (gender)
             {
                 case Gender.Male:
-                    return "Saint";
+                    return Constants.Gender.StringGenderMale;
                 case Gender.Female:
-                    return "Sainte";
+                    return Constants.Gender.StringGenderFemale;
                 default:
-                    return "";
+                    return Constants.Gender.StringGenderUndefined;
             }
         }
 
@@ -407,10 +407,10 @@ namespace MIROVIO.Saints.Mobile.Services
             }
             // The four family feasts are appended as written, not lowercased. Distinct removes
             // names repeated across days, and the final list is not re-sorted.
-            names.Add("Fête des pères");
-            names.Add("Fête des grands-pères");
-            names.Add("Fête des grands-mères");
-            names.Add("Fête des mères");
+            names.Add(Constants.Day.FatherDay);
+            names.Add(Constants.Day.GrandFatherDay);
+            names.Add(Constants.Day.GrandMotherDay);
+            names.Add(Constants.Day.MotherDay);
             return names.Distinct().ToList();
         }
 
@@ -445,7 +445,7 @@ namespace MIROVIO.Saints.Mobile.Services
                     // Only the first letter is raised and the rest is kept as typed:
                     // "marie-claire" becomes "Marie-claire".
                     var name = char.ToUpper(firstname[0]) + firstname.Remove(0, 1);
-                    var saint = new Detail { Name = name, IsManualAdding = true, StringGender = isMale ? "M" : "F"};
+                    var saint = new Detail { Name = name, IsManualAdding = true, StringGender = isMale ? Constants.Gender.GenderMale : Constants.Gender.GenderFemale};
                     items.ElementAt(day).Saint.Saints.Add(saint);
                     LastAddedFirstname = new Tuple<Detail, DateTime>(saint, date);
                 }
@@ -515,7 +515,7 @@ namespace MIROVIO.Saints.Mobile.Services
                         });
                     }
                 }
-                Json.WriteJson("adding.json", addedItems);
+                Json.WriteJson(Constants.Calendar.AddingCalendarFile, addedItems);
             }
             catch
             {
@@ -527,7 +527,7 @@ namespace MIROVIO.Saints.Mobile.Services
         {
             try
             {
-                var path = System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "adding.json");
+                var path = System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, Constants.Calendar.AddingCalendarFile);
                 for (int i = 0; i < items.Count; i++)
                 {
                     items[i].Saint.Saints.RemoveAll(detail => detail.IsManualAdding);
@@ -547,7 +547,7 @@ namespace MIROVIO.Saints.Mobile.Services
         {
             var fileService = DependencyService.Get<IFileService>() ?? new MockFile();
             var json = Json.Convert(items);
-            await fileService.WriteSharedFileAsync("widgetcalendar.json", json);
+            await fileService.WriteSharedFileAsync(Constants.Sharing.CalendarFile, json);
         }
     }
 }

@@ -154,25 +154,25 @@ namespace MIROVIO.Saints.Mobile.Services
 
             if (IsMotherDay(date))
             {
-                result = "Fête des mères";
+                result = Constants.Day.MotherDay;
                 return result;
             }
 
             if (IsFatherDay(date))
             {
-                result = "Fête des pères";
+                result = Constants.Day.FatherDay;
                 return result;
             }
 
             if (IsGrandMotherDay(date))
             {
-                result = "Fête des grands-mères";
+                result = Constants.Day.GrandMotherDay;
                 return result;
             }
 
             if (IsGrandFatherDay(date))
             {
-                result = "Fête des grands-pères";
+                result = Constants.Day.GrandFatherDay;
                 return result;
             }
             return result;
@@ -182,25 +182,25 @@ namespace MIROVIO.Saints.Mobile.Services
         {
             var date = DateTime.MinValue;
             var value = text.ToLower();
-            if (value == "Fête des mères".ToLower())
+            if (value == Constants.Day.MotherDay.ToLower())
             {
                 Instance.GetMotherDay(DateTime.Today.Year, out date);
                 return date;
             }
 
-            if (value == "Fête des pères".ToLower())
+            if (value == Constants.Day.FatherDay.ToLower())
             {
                 Instance.GetFatherDay(DateTime.Today.Year, out date);
                 return date;
             }
 
-            if (value == "Fête des grands-pères".ToLower())
+            if (value == Constants.Day.GrandFatherDay.ToLower())
             {
                 Instance.GetGrandFatherDay(DateTime.Today.Year, out date);
                 return date;
             }
 
-            if (value == "Fête des grands-mères".ToLower())
+            if (value == Constants.Day.GrandMotherDay.ToLower())
             {
                 Instance.GetGrandMotherDay(DateTime.Today.Year, out date);
                 return date;

@@ -125,7 +125,7 @@ namespace MIROVIO.Saints.Mobile.Services
         private byte[] password = new byte[32];
         private byte[] salt = new byte[32];
         private byte[] vector = new byte[16];
-        private string hashName = "SHA256";
-        private int keySize = 256;
+        private string hashName = Constants.Encryption.HashNameSHA256;
+        private int keySize = Constants.Encryption.KeySizeSHA256;
     }
 }

@@ -25,9 +25,9 @@ namespace MIROVIO.Saints.Mobile.Services
         {
             // Read file line with encrypted serialized string
             var decodedString = string.Empty;
-            using (var stream = await FileSystem.OpenAppPackageFileAsync("Saints Mobile.lrs"))
+            using (var stream = await FileSystem.OpenAppPackageFileAsync(Constants.Miscellaneous.ConfigurationFilename))
             {
-                using (var reader = new StreamReader(stream, Encoding.GetEncoding("ISO-8859-1")))
+                using (var reader = new StreamReader(stream, Encoding.GetEncoding(Constants.Miscellaneous.EncodingFormat)))
                 {
                     var encodedString = await reader.ReadToEndAsync();
                     decodedString = EncryptionService.Instance.Decrypt(encodedString);

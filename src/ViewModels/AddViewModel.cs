@@ -111,7 +111,7 @@ namespace MIROVIO.Saints.Mobile.ViewModels
 
                 // HomeViewModel listens for this message to merge the name into its day and
                 // refresh contacts; the date sent carries year 2012.
-                MessagingCenter.Send((object)this, "AddFirstname", adjustedDate);
+                MessagingCenter.Send((object)this, Constants.Messaging.AddFirstname, adjustedDate);
             }
 
         }

@@ -42,7 +42,7 @@ namespace MIROVIO.Saints.Mobile.ViewModels
             
             // Both subscriptions run their work on the main thread, since they change bound
             // collections and properties.
-            MessagingCenter.Subscribe<object, DateTime>(this, "DisplayDate", (sender, date) => 
+            MessagingCenter.Subscribe<object, DateTime>(this, Constants.Messaging.DisplayDate, (sender, date) => 
             {
                 Device.BeginInvokeOnMainThread(async () => 
                 {
@@ -50,7 +50,7 @@ namespace MIROVIO.Saints.Mobile.ViewModels
                 });
             });
 
-            MessagingCenter.Subscribe<object, DateTime>(this, "AddFirstname", (sender, date) =>
+            MessagingCenter.Subscribe<object, DateTime>(this, Constants.Messaging.AddFirstname, (sender, date) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -225,8 +225,8 @@ namespace MIROVIO.Saints.Mobile.ViewModels
             item.Contacts = contacts;
             item.NotifyContactsChanged();
 
-            MessagingCenter.Send((object)this, "DisplayDate", date);
-            MessagingCenter.Send((object)this, "DisplayTabbedPage", Enumerations.Page.Calendar);
+            MessagingCenter.Send((object)this, Constants.Messaging.DisplayDate, date);
+            MessagingCenter.Send((object)this, Constants.Messaging.DisplayTabbedPage, Enumerations.Page.Calendar);
         }
 
         private void DisplayAddedNames(Calendar calendar)

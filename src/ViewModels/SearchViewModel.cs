@@ -145,8 +145,8 @@ namespace MIROVIO.Saints.Mobile.ViewModels
 
             // HomeViewModel moves its carousel to the date; the second message brings the calendar
             // tab to the front.
-            MessagingCenter.Send((object)this, "DisplayDate", date);
-            MessagingCenter.Send((object)this, "DisplayTabbedPage", Enumerations.Page.Calendar);
+            MessagingCenter.Send((object)this, Constants.Messaging.DisplayDate, date);
+            MessagingCenter.Send((object)this, Constants.Messaging.DisplayTabbedPage, Enumerations.Page.Calendar);
         }
 
         #endregion

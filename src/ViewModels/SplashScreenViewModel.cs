@@ -39,7 +39,7 @@ namespace MIROVIO.Saints.Mobile.ViewModels
             Version = DependencyService.Get<IApplicationService>().GetVersion();
             // Loading progress arrives by message from other threads and is copied to the bound
             // property on the main thread.
-            MessagingCenter.Subscribe<object, string>(this, "ActivityIndicatorMessage", (sender, message) =>
+            MessagingCenter.Subscribe<object, string>(this, Constants.Messaging.ActivityIndicatorMessage, (sender, message) =>
             {
                 lock (notificationLock)
                 {

@@ -18,7 +18,7 @@ namespace MIROVIO.Saints.Mobile.Views
             viewModel = new ViewModels.MainViewModel();
             BindingContext = viewModel;
 
-            MessagingCenter.Subscribe<object, Enumerations.Page>(this, "DisplayTabbedPage", (sender, page) =>
+            MessagingCenter.Subscribe<object, Enumerations.Page>(this, Constants.Messaging.DisplayTabbedPage, (sender, page) =>
             {
                 // Senders may publish off the UI thread, and switching tabs must run on it.
                 Device.BeginInvokeOnMainThread(() =>
