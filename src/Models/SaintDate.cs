@@ -10,15 +10,13 @@ namespace MIROVIO.Saints.Mobile.Models
         public string DateString { get; set; }
 
         /// <summary>
-        /// Parses DateString on each read; an unparsable or missing string gives DateTime.MinValue,
-        /// not 1970.
+        /// Parses DateString on each read; an unparsable or missing string gives DateTime.MinValue.
         /// </summary>
         public DateTime Date
         {
             get
             {
-                var date = new DateTime(1970, 1, 1);
-                DateTime.TryParse(DateString, out date);
+                DateTime.TryParse(DateString, out var date);
                 return date;
             }
         }

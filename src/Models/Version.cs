@@ -22,8 +22,7 @@ namespace MIROVIO.Saints.Mobile.Models
         {
             get
             {
-                var date = new DateTime(1970, 1, 1);
-                return date.AddSeconds(DateOffset);
+                return new DateTime(1970, 1, 1).AddSeconds(DateOffset);
             }
         }
     }

@@ -18,9 +18,8 @@ namespace MIROVIO.Saints.Mobile.Services
         public List<DateTime> GetPublicHolidays(params int[] years)
         {
             var days = new List<DateTime>();
-            foreach (var y in years)
+            foreach (var year in years)
             {
-                var year = (short)y;
                 days.Add(new DateTime(year, 1, 1));
                 days.Add(new DateTime(year, 5, 1));
                 days.Add(new DateTime(year, 5, 8));
@@ -146,36 +145,31 @@ namespace MIROVIO.Saints.Mobile.Services
 
         public string GetSpecialDay(DateTime date)
         {
-            var result = string.Empty;
             if (date == DateTime.MinValue)
             {
-                return result;
+                return string.Empty;
             }
 
             if (IsMotherDay(date))
             {
-                result = Constants.Day.MotherDay;
-                return result;
+                return Constants.Day.MotherDay;
             }
 
             if (IsFatherDay(date))
             {
-                result = Constants.Day.FatherDay;
-                return result;
+                return Constants.Day.FatherDay;
             }
 
             if (IsGrandMotherDay(date))
             {
-                result = Constants.Day.GrandMotherDay;
-                return result;
+                return Constants.Day.GrandMotherDay;
             }
 
             if (IsGrandFatherDay(date))
             {
-                result = Constants.Day.GrandFatherDay;
-                return result;
+                return Constants.Day.GrandFatherDay;
             }
-            return result;
+            return string.Empty;
         }
 
         internal DateTime GetSpecialDate(string text)
