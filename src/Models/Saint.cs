@@ -81,8 +81,8 @@ namespace MIROVIO.Saints.Mobile.Models
         /// </summary>
         public void NotifySaintsChanged()
         {
-            NotifyPropertyChanged("Saints");
-            NotifyPropertyChanged("AddedSaints");
+            NotifyPropertyChanged(nameof(Saints));
+            NotifyPropertyChanged(nameof(AddedSaints));
         }
     }
 }

@@ -51,12 +51,12 @@ namespace MIROVIO.Saints.Mobile.Services
                 // already been replaced.
                 items = await GetAllItemsAsync();
                 if (items == null) return;
-                var dbContacts = await GetContactsAsync(contacts);
+                var thumbContacts = await GetContactsAsync(contacts);
 
                 for (int i = 0; i < items.Count; i++)
                 {
                     items[i].IsFrontContentVisible = true;
-                    items[i].Contacts = GetContactsForCalendar(dbContacts, items[i]);
+                    items[i].Contacts = GetContactsForCalendar(thumbContacts, items[i]);
                 }
                 // Written after contacts are attached, so the widget file includes them.
                 await UpdateSharedFileAsync();
@@ -175,13 +175,13 @@ namespace MIROVIO.Saints.Mobile.Services
             var addings = await Json.ReadJsonAsync<List<Adding>>(Constants.Calendar.AddingCalendarFile);
             if (originalItems != null)
             {
-                AddOriginalItems(ref originalItems, addings);
+                AddAddings(ref originalItems, addings);
                 items.AddRange(originalItems);
             }
             return items;
         }
 
-        private void AddOriginalItems(ref List<Models.Calendar> items, List<Adding> addedItems)
+        private void AddAddings(ref List<Models.Calendar> items, List<Adding> addedItems)
         {
             if (addedItems == null) return;
             foreach (var item in addedItems)
@@ -236,8 +236,8 @@ namespace MIROVIO.Saints.Mobile.Services
                                                             item.Date.Day == date.Day);
                 if (calendar != null)
                 {
-                    var dbContacts = await GetContactsAsync(contacts);
-                    calendar.Contacts = GetContactsForCalendar(dbContacts, calendar);
+                    var thumbContacts = await GetContactsAsync(contacts);
+                    calendar.Contacts = GetContactsForCalendar(thumbContacts, calendar);
                 }
             }
             catch
@@ -364,8 +364,8 @@ namespace MIROVIO.Saints.Mobile.Services
                 {
                     // Other names are split on " ou ", " et " and commas: "Anne ou Annie" yields
                     // "anne" and "annie".
-                    var sousNames = saint.Name.Split(separators, StringSplitOptions.RemoveEmptyEntries);
-                    AddNames(ref names, sousNames);
+                    var subNames = saint.Name.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+                    AddNames(ref names, subNames);
                 }
             }
             names.Sort(CompareNames);

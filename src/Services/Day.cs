@@ -42,9 +42,9 @@ namespace MIROVIO.Saints.Mobile.Services
 
         public void GetMotherDay(int year, out DateTime day)
         {
-            var date = GetEaster(year).AddDays(49);
-            var date2 = GetLastDayOfWeek(year, 5, DayOfWeek.Sunday);
-            day = date != date2 ? date2 : GetFirstDayOfWeek(year, 6, DayOfWeek.Sunday);
+            var pentecost = GetEaster(year).AddDays(49);
+            var lastSundayOfMay = GetLastDayOfWeek(year, 5, DayOfWeek.Sunday);
+            day = pentecost != lastSundayOfMay ? lastSundayOfMay : GetFirstDayOfWeek(year, 6, DayOfWeek.Sunday);
         }
 
         public bool IsMotherDay(DateTime date)

@@ -181,8 +181,8 @@ namespace MIROVIO.Saints.Mobile.ViewModels
         /// </summary>
         private void OnFirstnameAdded(DateTime date)
         {
-            var calendar = Services.Calendar.Instance.GetSaintOfDay(date);
-            var saints = calendar?.Saints;
+            var saintOfDay = Services.Calendar.Instance.GetSaintOfDay(date);
+            var saints = saintOfDay?.Saints;
             if (saints == null)
             {
                 return;

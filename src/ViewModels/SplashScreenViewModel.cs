@@ -66,10 +66,10 @@ namespace MIROVIO.Saints.Mobile.ViewModels
 
                 version = value;
 
-                OnPropertyChanged("Version");
+                OnPropertyChanged(nameof(Version));
                 // FullVersion is derived from version, so it is announced as changed too; for
                 // example "1.2" shows as "v1.2".
-                OnPropertyChanged("FullVersion");
+                OnPropertyChanged(nameof(FullVersion));
             }
         }
 
